@@ -1,0 +1,9 @@
+using UnityEngine;
+
+/// <summary>
+/// Empty marker component for path objects.
+/// </summary>
+public class KTPath : MonoBehaviour {
+
+
+}
