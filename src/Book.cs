@@ -1,7 +1,5 @@
 using DG.Tweening;
 using UnityEngine;
-using UnityEngine.SocialPlatforms;
-using UnityEngine.Analytics;
 
 /// <summary>
 /// Collectible book that spins in place; picking it up unlocks its type and completes its side

@@ -1,6 +1,5 @@
 using UnityEngine.UI;
 using UnityEngine;
-using UnityEngine.SocialPlatforms;
 
 public class BookUIItem : MonoBehaviour
 {
