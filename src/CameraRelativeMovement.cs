@@ -173,5 +173,7 @@ public class CameraRelativeMovement : MonoBehaviour
 	/// <param name="movement">Movement relative to player</param>
 	private void UpdateRigidbody(Vector3 movement)
 	{
+		movement.y = this.rigidbodyRef.velocity.y;
+		this.rigidbodyRef.velocity = movement;
 	}
 }

@@ -30,6 +30,7 @@ public class KTCamera : MonoBehaviour
 	private Vector3 rPosDiff = Vector3.zero;
 
 	private bool isIndependent;
+	private bool isEndRotation;
 	private bool shouldChangeZPos;
 	
 	private Constants.CameraState state;
@@ -101,6 +102,12 @@ public class KTCamera : MonoBehaviour
 			return;
 		}
 		
+		if (isEndRotation)
+		{
+			CheckForPreDefinedRotation();
+			return;
+		}
+		
 		// GetToRotate returns false on every path, so its work is only the starting ease.
 		bool shouldRotate = GetToRotate();
 		
@@ -116,6 +123,8 @@ public class KTCamera : MonoBehaviour
 		{
 			ChangeCameraAngles();
 		}	
+		
+		CheckForRagdollMovement();
 	}
 	
 	bool GetToRotate()
@@ -381,5 +390,6 @@ public class KTCamera : MonoBehaviour
 	
 	public void RotateEndCamera()
 	{
+		isEndRotation = true;
 	}
 }

@@ -1,0 +1,83 @@
+using UnityEngine;
+
+/// <summary>
+/// Plays the scene's quests in order: the lowest story, then the lowest quest index, among the
+/// scene's SceneQuests that are not complete yet.
+/// </summary>
+public class QuestController : MonoBehaviour
+{
+	/// <summary>
+	/// The quest being played.
+	/// </summary>
+	public int sceneQuestStoryNumber;
+	public int sceneQuestIndex;
+
+	void Start()
+	{
+		SetupQuest();
+	}
+
+	public int GetCurrentStoryNumber()
+	{
+		int story, quest;
+		FindNextQuest(out story, out quest);
+		return story;
+	}
+
+	public int GetQuestNumberToSetup()
+	{
+		int story, quest;
+		FindNextQuest(out story, out quest);
+		return quest;
+	}
+
+	/// <summary>
+	/// Saves the quest, removes its SceneQuests and sets up the next one.
+	/// </summary>
+	public void CompleteQuest(int story, int quest)
+	{
+		Controller.CompleteQuest(story, quest);
+		foreach (SceneQuest sceneQuest in FindObjectsOfType<SceneQuest>())
+		{
+			if (sceneQuest.externalStoryNumber == story && sceneQuest.externalQuestIndex == quest)
+			{
+				Destroy(sceneQuest);
+			}
+		}
+		SetupQuest();
+	}
+
+	void SetupQuest()
+	{
+		FindNextQuest(out sceneQuestStoryNumber, out sceneQuestIndex);
+		foreach (SceneQuest sceneQuest in FindObjectsOfType<SceneQuest>())
+		{
+			if (sceneQuest.externalStoryNumber == sceneQuestStoryNumber && sceneQuest.externalQuestIndex == sceneQuestIndex)
+			{
+				sceneQuest.Init();
+			}
+		}
+	}
+
+	/// <summary>
+	/// The lowest story, then the lowest quest, among the incomplete SceneQuests; 0 and 0 when
+	/// there is none.
+	/// </summary>
+	void FindNextQuest(out int story, out int quest)
+	{
+		story = 0;
+		quest = 0;
+		bool found = false;
+		foreach (SceneQuest sceneQuest in FindObjectsOfType<SceneQuest>())
+		{
+			int s = sceneQuest.externalStoryNumber;
+			int q = sceneQuest.externalQuestIndex;
+			if (!Controller.IsQuestComplete(s, q) && (!found || s < story || (s == story && q < quest)))
+			{
+				story = s;
+				quest = q;
+				found = true;
+			}
+		}
+	}
+}
