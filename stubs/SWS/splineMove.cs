@@ -9,35 +9,44 @@ namespace SWS
 		public PathManager pathContainer;
 
 		// Index of the waypoint being walked to; -1 while stopped.
-		private int next = -1;
+		private Vector3 start;
+		private float travelled = -1f;
 
 		public void StartMove()
 		{
-			next = 0;
+			start = transform.position;
+			travelled = 0f;
 		}
 
 		public void Stop()
 		{
-			next = -1;
+			travelled = -1f;
 		}
 
+		// The object is placed by the distance travelled along the path, so it arrives on time
+		// whatever else moves it meanwhile.
 		void Update()
 		{
-			float step = speed * Time.deltaTime;
-			while (next >= 0)
+			if (travelled < 0f)
 			{
-				Vector3 waypoint = pathContainer.waypoints[next].position;
-				Vector3 toWaypoint = waypoint - transform.position;
-				if (toWaypoint.magnitude > step)
+				return;
+			}
+			travelled += speed * Time.deltaTime;
+			float left = travelled;
+			Vector3 from = start;
+			foreach (Transform waypoint in pathContainer.waypoints)
+			{
+				float length = Vector3.Distance(from, waypoint.position);
+				if (left < length)
 				{
-					transform.position += toWaypoint.normalized * step;
+					transform.position = from + (waypoint.position - from).normalized * left;
 					return;
 				}
-				// Reached: the rest of this frame's step goes on towards the next waypoint.
-				transform.position = waypoint;
-				step -= toWaypoint.magnitude;
-				next = next + 1 < pathContainer.waypoints.Length ? next + 1 : -1;
+				left -= length;
+				from = waypoint.position;
 			}
+			transform.position = from;
+			travelled = -1f;
 		}
 	}
 }
