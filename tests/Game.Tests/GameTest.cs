@@ -1,0 +1,40 @@
+using UnityEngine;
+using Xunit;
+
+// The engine stand-in is static: one test at a time.
+[assembly: CollectionBehavior(DisableTestParallelization = true)]
+
+/// <summary>
+/// Base of every test: a fresh engine and empty saved progress, and the common scene pieces.
+/// </summary>
+public abstract class GameTest
+{
+	protected GameTest()
+	{
+		PlayerLoop.Reset();
+		PlayerPrefs.DeleteAll();
+	}
+
+	/// <summary>
+	/// The gameplay scene as the example builds it, after its first frame.
+	/// </summary>
+	protected static GameController GamePlay()
+	{
+		Scenes.BuildGamePlay();
+		PlayerLoop.Step();
+		return GameController.SharedController();
+	}
+
+	protected static T Make<T>(string name = null) where T : Component
+	{
+		return new GameObject(name ?? typeof(T).Name).AddComponent<T>();
+	}
+
+	/// <summary>
+	/// The engine's trigger message from the player's own collider.
+	/// </summary>
+	protected static void PlayerEnters(Component target, string message = "OnTriggerEnter")
+	{
+		target.gameObject.SendMessage(message, GameController.SharedController().player.GetComponent<Collider>());
+	}
+}
