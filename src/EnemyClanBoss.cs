@@ -9,18 +9,9 @@ public class EnemyClanBoss : MonoBehaviour
 	public int clanNumber;
 	public AudioClip bossClip;
 
-	private AudioSource bossSource;
-
 	public void PlayBossSound()
 	{
-		if (bossSource == null)
-		{
-			bossSource = gameObject.AddComponent<AudioSource>();
-			bossSource.clip = bossClip;
-			bossSource.playOnAwake = false;
-		}
-		bossSource.volume = Controller.GetSFXValue();
-		bossSource.Play();
+		GameController.SharedController().soundManager.PlayTaskSound(bossClip);
 	}
 
 	public void Killed()
