@@ -12,6 +12,8 @@ public class QuestController : MonoBehaviour
 	public int sceneQuestStoryNumber;
 	public int sceneQuestIndex;
 
+	bool isSetUp;
+
 	void Start()
 	{
 		SetupQuest();
@@ -49,7 +51,17 @@ public class QuestController : MonoBehaviour
 
 	void SetupQuest()
 	{
-		FindNextQuest(out sceneQuestStoryNumber, out sceneQuestIndex);
+		int story, quest;
+		FindNextQuest(out story, out quest);
+		// The quest being played is not set up again when another one completes: Init would mark
+		// its indicators a second time, and a marker would outlive the quest.
+		if (isSetUp && story == sceneQuestStoryNumber && quest == sceneQuestIndex)
+		{
+			return;
+		}
+		isSetUp = true;
+		sceneQuestStoryNumber = story;
+		sceneQuestIndex = quest;
 		foreach (SceneQuest sceneQuest in FindObjectsOfType<SceneQuest>())
 		{
 			if (sceneQuest.externalStoryNumber == sceneQuestStoryNumber && sceneQuest.externalQuestIndex == sceneQuestIndex)
