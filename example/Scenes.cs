@@ -112,10 +112,11 @@ public static class Scenes
 		cutSceneCamera.AddComponent<Camera>();
 		cutSceneCamera.SetActive(false);
 
-		// The HUD.
+		// The HUD: its texts, and the controls that scripted scenes hide.
 		GameObject hud = Make("HUD");
+		Transform controls = Make("Controls", hud.transform).transform;
 		UIController ui = hud.AddComponent<UIController>();
-		ui.gameUI = hud;
+		ui.gameUI = controls.gameObject;
 		ui.achNotificationText = Make<Text>("AchNotification", hud.transform);
 		ui.taskText = Make<Text>("TaskText", hud.transform);
 		ui.tipText = Make<Text>("TipText", hud.transform);
@@ -124,13 +125,15 @@ public static class Scenes
 		ui.currencyText = Make<Text>("Currency", hud.transform);
 		ui.energyBar = Make<EnergyBar>("Health", hud.transform);
 		ui.saveTimer = Make("SaveTimer", hud.transform);
-		ui.attackButton = Make<Button>("Attack", hud.transform);
-		ui.eatButton = Make<Button>("Eat", hud.transform);
-		ui.pickUpButton = Make<Button>("PickUp", hud.transform);
-		ui.dropButton = Make<Button>("Drop", hud.transform);
-		ui.callButton = Make<Button>("Call", hud.transform);
-		ui.playButton = Make<Button>("Play", hud.transform);
+		ui.attackButton = Make<Button>("Attack", controls);
+		ui.eatButton = Make<Button>("Eat", controls);
+		ui.pickUpButton = Make<Button>("PickUp", controls);
+		ui.dropButton = Make<Button>("Drop", controls);
+		ui.callButton = Make<Button>("Call", controls);
+		ui.playButton = Make<Button>("Play", controls);
 		ui.upgradesPanel = Make("Upgrades", hud.transform);
+		ui.eatButton.gameObject.SetActive(false);
+		ui.callButton.gameObject.SetActive(false);
 
 		GameObject hub = Make("GameController");
 		GameController game = hub.AddComponent<GameController>();
