@@ -40,11 +40,6 @@ public class FightTests : GameTest
 		}
 	}
 
-	static void Touch(Component treasure)
-	{
-		GameController.SharedController().player.gameObject.SendMessage("OnTriggerEnter", treasure.GetComponent<Collider>());
-	}
-
 	static MonoBehaviour Treasure(string kind, params Enemy[] guards)
 	{
 		GameObject obj = new GameObject(kind);
@@ -194,7 +189,7 @@ public class FightTests : GameTest
 		GameController game = GamePlay();
 		MonoBehaviour treasure = Treasure(kind);
 		PlayerLoop.Run(0.4f);
-		Touch(treasure);
+		PlayerTouches(treasure);
 		Assert.Equal(text, game.uiController.achNotificationText.text);
 		Assert.True(game.cutSceneCamera.gameObject.activeSelf);
 		PlayerLoop.Run(2.1f);
@@ -216,7 +211,7 @@ public class FightTests : GameTest
 		GamePlay();
 		MonoBehaviour collected = Treasure(kind);
 		PlayerLoop.Run(0.4f);
-		Touch(collected);
+		PlayerTouches(collected);
 		PlayerLoop.Run(2.1f);
 		PlayerLoop.Reset();
 		GamePlay();
@@ -233,7 +228,7 @@ public class FightTests : GameTest
 		GameController game = GamePlay();
 		MonoBehaviour nymph = Treasure("Nymph");
 		PlayerLoop.Run(0.4f);
-		Touch(nymph);
+		PlayerTouches(nymph);
 		nymph.gameObject.SendMessage("OnBecameInvisible");
 		PlayerLoop.Step();
 		Assert.True(nymph != null);

@@ -37,4 +37,12 @@ public abstract class GameTest
 	{
 		target.gameObject.SendMessage(message, GameController.SharedController().player.GetComponent<Collider>());
 	}
+
+	/// <summary>
+	/// The player touches it: the engine's trigger message to the player.
+	/// </summary>
+	protected static void PlayerTouches(Component target)
+	{
+		GameController.SharedController().player.gameObject.SendMessage("OnTriggerEnter", target.GetComponent<Collider>());
+	}
 }

@@ -121,8 +121,8 @@ public class ProgressTests : GameTest
 		GameController game = GamePlay();
 		Bonfire bonfire = MakeBonfire(2);
 		PlayerLoop.Step();
-		Touches(bonfire);
-		Touches(bonfire);
+		PlayerTouches(bonfire);
+		PlayerTouches(bonfire);
 		Assert.Equal("Territory Claimed!", game.uiController.achNotificationText.text);
 		Assert.True(bonfire.fireObj.activeSelf);
 		Assert.True(game.cutSceneCamera.gameObject.activeSelf);
@@ -154,7 +154,7 @@ public class ProgressTests : GameTest
 		body.SendMessage("OnBecameInvisible");
 		PlayerLoop.Step();
 		Assert.True(wizard == null);
-		Touches(wise);
+		PlayerTouches(wise);
 		Assert.Equal("Follow the river", game.uiController.tipText.text);
 		PlayerLoop.Run(5.1f);
 		Assert.False(wise.gameObject.activeSelf);
@@ -184,7 +184,7 @@ public class ProgressTests : GameTest
 		Enemy guard = Object.FindObjectsOfType<ChestPlacer>()[0].enemies[0];
 		guard.ApplyDamage(guard.maxHealth);
 		PlayerLoop.Step();
-		Touches(guard);
+		PlayerTouches(guard);
 		ui.pickUpButton.onClick.Invoke();
 		Assert.Equal(game.player.transform, guard.transform.parent);
 		Assert.False(guard.GetComponent<Collider>().enabled);
@@ -193,7 +193,7 @@ public class ProgressTests : GameTest
 		Assert.True(guard.GetComponent<Collider>().enabled);
 		Assert.False(guard.GetComponent<Rigidbody>().isKinematic);
 		Assert.False(ui.eatButton.gameObject.activeSelf);
-		Touches(guard);
+		PlayerTouches(guard);
 		ui.eatButton.onClick.Invoke();
 		Assert.False(guard.gameObject.activeSelf);
 		Assert.DoesNotContain(guard, game.enemyGenerator.enemies);
@@ -305,14 +305,14 @@ public class ProgressTests : GameTest
 		GameController game = GamePlay();
 		WiseObject first = MakeWise("A", "B"), second = MakeWise("A", "B");
 		PlayerLoop.Step();
-		Touches(first);
-		Touches(second);
+		PlayerTouches(first);
+		PlayerTouches(second);
 		Assert.Equal("B", game.uiController.tipText.text);
-		Touches(first);
+		PlayerTouches(first);
 		Assert.Equal("B", game.uiController.tipText.text);
 		PlayerLoop.Run(120.1f);
 		Assert.True(first.gameObject.activeSelf);
-		Touches(first);
+		PlayerTouches(first);
 		Assert.Equal("A", game.uiController.tipText.text);
 	}
 
@@ -339,14 +339,6 @@ public class ProgressTests : GameTest
 	static GameObject MapIcon()
 	{
 		return GameController.SharedController().enemyGenerator.enemyPrefabs[0].graphicPrefab;
-	}
-
-	/// <summary>
-	/// The player touches it: the engine's trigger message to the player.
-	/// </summary>
-	static void Touches(Component target)
-	{
-		GameController.SharedController().player.gameObject.SendMessage("OnTriggerEnter", target.GetComponent<Collider>());
 	}
 
 	/// <summary>
