@@ -40,7 +40,8 @@ public class MiniQuest : MonoBehaviour
 	public void CompleteMiniQuest()
 	{
 		isCompleted = true;
-		foreach (MiniQuest miniQuest in FindObjectsOfType<MiniQuest>())
+		// Hidden objectives count too, as a chest kept hidden until its guards die.
+		foreach (MiniQuest miniQuest in FindObjectsOfType<MiniQuest>(true))
 		{
 			if (miniQuest.storyNumber == storyNumber && miniQuest.questIndex == questIndex && !miniQuest.isCompleted)
 			{

@@ -72,8 +72,11 @@ namespace UnityEngine
 		public static void DontDestroyOnLoad(Object target) => (target as GameObject ?? ((Component)target).gameObject).keep = true;
 
 		// Components of type T on active objects.
-		public static T[] FindObjectsOfType<T>() where T : Object =>
-			GameObject.all.Where(g => g.activeInHierarchy).SelectMany(g => g.components.OfType<T>()).ToArray();
+		public static T[] FindObjectsOfType<T>() where T : Object => FindObjectsOfType<T>(false);
+
+		// Components of type T on active objects, or on every object of the scene with includeInactive.
+		public static T[] FindObjectsOfType<T>(bool includeInactive) where T : Object =>
+			GameObject.all.Where(g => includeInactive || g.activeInHierarchy).SelectMany(g => g.components.OfType<T>()).ToArray();
 
 		//MARK: Instantiate
 
