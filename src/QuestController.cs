@@ -1,3 +1,4 @@
+using System.Collections;
 using UnityEngine;
 
 /// <summary>
@@ -46,6 +47,16 @@ public class QuestController : MonoBehaviour
 				Destroy(sceneQuest);
 			}
 		}
+		StartCoroutine(SetupQuestNextFrame());
+	}
+
+	/// <summary>
+	/// The destroyed SceneQuests clear their indicators' markers at the end of the frame; the next
+	/// quest marks them after that, as one indicator may serve both.
+	/// </summary>
+	IEnumerator SetupQuestNextFrame()
+	{
+		yield return null;
 		SetupQuest();
 	}
 
@@ -68,6 +79,11 @@ public class QuestController : MonoBehaviour
 			{
 				sceneQuest.Init();
 			}
+		}
+		// A RunTimeQuest completes the quest being played.
+		foreach (RunTimeQuest runTimeQuest in FindObjectsOfType<RunTimeQuest>(true))
+		{
+			runTimeQuest.Init(sceneQuestStoryNumber, sceneQuestIndex, true);
 		}
 	}
 

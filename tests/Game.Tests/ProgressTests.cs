@@ -51,27 +51,28 @@ public class ProgressTests : GameTest
 	public void QuestsFollowTheDrinkAndTheObjectives()
 	{
 		Water water = null;
-		SceneQuest drink = null, hunt = null;
+		SceneQuest drink = null;
 		Transform marker = null;
 		SubMiniQuest[] parts = null;
 		GameController game = Load(() =>
 		{
-			drink = Quest("Lake", 1, 0);
+			marker = new GameObject("Pond").transform;
+			drink = Quest("Lake", 1, 0, marker);
 			water = Child("Water", drink.transform).AddComponent<Water>();
-			marker = new GameObject("Marker").transform;
-			hunt = Quest("Hunt", 1, 1, marker);
+			Quest("Hunt", 1, 1, marker);
 			GameObject objective = new GameObject("Objective");
 			Objective(objective, 1, 1).gameObject.AddComponent<SubMiniQuestCounter>();
 			parts = new[] { Child("Wolf", objective.transform).AddComponent<SubMiniQuest>(), Child("Bear", objective.transform).AddComponent<SubMiniQuest>() };
 		});
-		Assert.True(drink.enabled);
-		Assert.False(hunt.enabled);
-		water.gameObject.SendMessage("StartDrink");
-		PlayerLoop.Step();
+		Assert.Equal(0, game.questController.sceneQuestIndex);
+		Assert.Single(marker.GetComponents<bl_MiniMapItem>());
+		// The drinking animation's event, within a frame.
+		water.Invoke("StartDrink", 0f);
+		PlayerLoop.Run(0.1f);
 		Assert.True(Controller.IsQuestComplete(1, 0));
 		Assert.True(drink == null);
 		Assert.Equal(1, game.questController.sceneQuestIndex);
-		Assert.NotNull(marker.GetComponent<bl_MiniMapItem>());
+		Assert.Single(marker.GetComponents<bl_MiniMapItem>());
 		parts[0].CompleteSubMiniQuest();
 		parts[0].CompleteSubMiniQuest();
 		Assert.False(Controller.IsQuestComplete(1, 1));
@@ -85,13 +86,9 @@ public class ProgressTests : GameTest
 	public void AParentPlaysWithTheCubThenJoinsTheFamily()
 	{
 		GameController game = GamePlay();
-		GameObject mother = new GameObject("Mother");
-		mother.AddComponent<SphereCollider>().isTrigger = true;
-		mother.AddComponent<Animator>();
-		Renderer body = Child("Body", mother.transform).AddComponent<Renderer>();
-		Parent parent = mother.AddComponent<Parent>();
-		parent.model = mother;
-		parent.myRenderer = new[] { body };
+		Parent parent = MakeParent(null);
+		GameObject mother = parent.gameObject;
+		Renderer body = parent.myRenderer[0];
 		Objective(mother, 1, 2);
 		PlayerLoop.Step();
 		Transform view = Camera.main.transform;
@@ -269,6 +266,39 @@ public class ProgressTests : GameTest
 	}
 
 	[Fact]
+	public void HiddenObjectivesCountAndARunTimeQuestCompletesTheQuestBeingPlayed()
+	{
+		Chest chest = null;
+		Parent parent = null;
+		Load(() =>
+		{
+			Quest("Camp", 1, 0);
+			ChestPlacer placer = Object.FindObjectsOfType<ChestPlacer>()[0];
+			chest = placer.chest;
+			foreach (Enemy guard in placer.enemies)
+			{
+				Objective(guard.gameObject, 1, 0);
+			}
+			Objective(chest.gameObject, 1, 0);
+			Quest("Family", 1, 1);
+			parent = MakeParent(new GameObject("Den").AddComponent<RunTimeQuest>().transform);
+		});
+		foreach (Enemy guard in Object.FindObjectsOfType<ChestPlacer>()[0].enemies)
+		{
+			guard.ApplyDamage(80);
+		}
+		PlayerLoop.Run(0.4f);
+		Assert.False(Controller.IsQuestComplete(1, 0));
+		PlayerTouches(chest);
+		PlayerLoop.Run(2.1f);
+		Assert.True(Controller.IsQuestComplete(1, 0));
+		PlayerEnters(parent);
+		PlayerLoop.Run(4.1f);
+		Assert.True(Controller.IsQuestComplete(1, 1));
+		Assert.False(Controller.IsQuestComplete(0, 0));
+	}
+
+	[Fact]
 	public void QuestHintsShowOnceForAWhile()
 	{
 		GameObject arrow = null;
@@ -366,6 +396,17 @@ public class ProgressTests : GameTest
 		objective.questIndex = quest;
 		objective.type = QuestType.kAction;
 		return objective;
+	}
+
+	static Parent MakeParent(Transform holder)
+	{
+		GameObject mother = Child("Mother", holder);
+		mother.AddComponent<SphereCollider>().isTrigger = true;
+		mother.AddComponent<Animator>();
+		Parent parent = mother.AddComponent<Parent>();
+		parent.model = mother;
+		parent.myRenderer = new[] { Child("Body", mother.transform).AddComponent<Renderer>() };
+		return parent;
 	}
 
 	static Task MakeTask(int number, int mini)
