@@ -303,12 +303,12 @@ public class KTCamera : MonoBehaviour
 	
 	private void RevertCamera()
 	{
-		Vector3 revertPos = targetPos;
+		Vector3 revertPos = state == Constants.CameraState.kCameraTop ? topTargetPos : targetPos;
 		// Eases 3 × deltaTime per frame. Revert ends within 0.05 units, with rotation possibly not
 		// fully restored.
 		myTransform.localPosition = Vector3.Lerp(myTransform.localPosition, revertPos, Time.deltaTime * 3f);
 
-		Vector3 targetWithPos = targetRotation;
+		Vector3 targetWithPos = state == Constants.CameraState.kCameraTop ? topTargetRotation : targetRotation;
 		myTransform.localRotation = Quaternion.Slerp(myTransform.localRotation, Quaternion.Euler(targetWithPos), Time.deltaTime * 3f);
 
 		float distance = Vector3.Distance(myTransform.localPosition, revertPos);

@@ -2,7 +2,8 @@ using UnityEngine;
 
 /// <summary>
 /// The player on the object tagged "Player": health, attacking the nearest enemy, eating a mushroom
-/// or a corpse (held or not) and touching the treasures, bonfires and wise objects it meets.
+/// or a corpse (held or not), touching the treasures, bonfires and wise objects it meets and
+/// turning on the fog of the caves it enters.
 /// </summary>
 public class KTPlayer : MonoBehaviour
 {
@@ -48,6 +49,14 @@ public class KTPlayer : MonoBehaviour
 		if (bonfire) bonfire.TouchBoneFire();
 		WiseObject wise = Touched<WiseObject>(other);
 		if (wise) wise.PresentTip();
+		CaveArea cave = Touched<CaveArea>(other);
+		if (cave) cave.EnableFogEffect(true);
+	}
+
+	void OnTriggerExit(Collider other)
+	{
+		CaveArea cave = Touched<CaveArea>(other);
+		if (cave) cave.EnableFogEffect(false);
 	}
 
 	#endregion

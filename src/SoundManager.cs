@@ -26,8 +26,6 @@ public class SoundManager : MonoBehaviour
 	public AudioClip clanBossDefeatClip;
 	public AudioClip allClanBossesDefeatClip;
 
-	AudioSource source;
-
 	/// <summary>
 	/// The volume setting: saves it and tells every listener.
 	/// </summary>
@@ -116,8 +114,19 @@ public class SoundManager : MonoBehaviour
 		PlayClip(clip);
 	}
 
+	/// <summary>
+	/// Each sound has a source of its own while it plays, so one started after it doesn't cut it.
+	/// </summary>
 	void PlayClip(AudioClip clip)
 	{
+		AudioSource source = null;
+		foreach (AudioSource idle in GetComponents<AudioSource>())
+		{
+			if (!idle.isPlaying)
+			{
+				source = idle;
+			}
+		}
 		if (source == null)
 		{
 			source = gameObject.AddComponent<AudioSource>();

@@ -30,8 +30,9 @@ public class TutorialController : MonoBehaviour
 				view.transform.SetParent(tutorialParent);
 				if (shouldPauseGame)
 				{
+					float timeScale = Time.timeScale;
 					Time.timeScale = 0;
-					view.onButtonAction = () => Time.timeScale = 1;
+					view.onButtonAction = () => Time.timeScale = timeScale;
 				}
 				view.Init(tutorial.value, "OK");
 				return;

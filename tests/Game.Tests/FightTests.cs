@@ -187,10 +187,13 @@ public class FightTests : GameTest
 	public void TouchedTreasureIsSavedAndLeavesAfterItsCutScene(string kind, string text)
 	{
 		GameController game = GamePlay();
+		SoundManager sounds = game.soundManager;
+		sounds.chestClip = sounds.gemFoundClip = sounds.bookClip = sounds.otherMagicItemClip = sounds.potionClip = sounds.nymphClip = new AudioClip("Found", 3f);
 		MonoBehaviour treasure = Treasure(kind);
 		PlayerLoop.Run(0.4f);
 		PlayerTouches(treasure);
 		Assert.Equal(text, game.uiController.achNotificationText.text);
+		Assert.Equal(kind == "Nymph" ? 2 : 1, System.Array.FindAll(sounds.GetComponents<AudioSource>(), source => source.isPlaying).Length);
 		Assert.True(game.cutSceneCamera.gameObject.activeSelf);
 		PlayerLoop.Run(2.1f);
 		Assert.True(treasure == null);

@@ -41,8 +41,8 @@ public abstract class GameTest
 	/// <summary>
 	/// The player touches it: the engine's trigger message to the player.
 	/// </summary>
-	protected static void PlayerTouches(Component target)
+	protected static void PlayerTouches(Component target, string message = "OnTriggerEnter")
 	{
-		GameController.SharedController().player.gameObject.SendMessage("OnTriggerEnter", target.GetComponent<Collider>());
+		GameController.SharedController().player.gameObject.SendMessage(message, target.GetComponent<Collider>());
 	}
 }

@@ -32,6 +32,14 @@ public class WorldTests : GameTest
 		Input.SetMouseButton(0, false);
 		PlayerLoop.Run(4f);
 		Near(new Vector3(0f, 4f, -8f), camera.localPosition, 0.06f);
+		KTCamera rig = camera.GetComponent<KTCamera>();
+		rig.SwitchCamera();
+		PlayerLoop.Run(3f);
+		Input.SetMouseButton(0, true);
+		PlayerLoop.Step();
+		Input.SetMouseButton(0, false);
+		PlayerLoop.Run(4f);
+		Near(rig.topTargetPos, camera.localPosition, 0.06f);
 	}
 
 	[Fact]
@@ -118,17 +126,14 @@ public class WorldTests : GameTest
 	public void ATutorialShowsOncePausingTheGameUntilOK()
 	{
 		TutorialController tutorials = GamePlay().tutorialController;
-		tutorials.tutorials = new[] { new TutorialData { key = "Attack", value = "Tap to bite!" } };
+		tutorials.tutorials = new[] { new TutorialData { key = "Attack", value = "Tap to bite!" }, new TutorialData { key = "Eat", value = "Tap to eat!" } };
 		tutorials.tutorialParent = new GameObject("Tutorials").transform;
 		TutorialView prefab = Prefab(new GameObject("View", typeof(RectTransform)).AddComponent<TutorialView>());
 		prefab.tutorialText = Child<Text>(prefab);
 		prefab.buttonText = Child<Text>(prefab);
 		prefab.button = Child<Button>(prefab);
 		tutorials.tutorialViewPrefab = prefab;
-		GameObject hint = new GameObject("Attack");
-		hint.SetActive(false);
-		hint.AddComponent<TutorialCheck>().shouldPauseGame = true;
-
+		GameObject hint = Hint("Attack");
 		hint.SetActive(true);
 		TutorialView view = tutorials.tutorialParent.GetComponentInChildren<TutorialView>();
 		Assert.Equal("Tap to bite!", view.tutorialText.text);
@@ -141,10 +146,16 @@ public class WorldTests : GameTest
 		hint.SetActive(false);
 		hint.SetActive(true);
 		Assert.Null(tutorials.tutorialParent.GetComponentInChildren<TutorialView>());
+
+		// A returning player's game waits paused until Play, OK or not.
+		Time.timeScale = 0f;
+		Hint("Eat").SetActive(true);
+		tutorials.tutorialParent.GetComponentInChildren<TutorialView>().button.onClick.Invoke();
+		Assert.Equal(0f, Time.timeScale);
 	}
 
 	[Fact]
-	public void UiEffectsFadeAFlashPulseAnIconGreyAButtonAndClearTheFog()
+	public void UiEffectsFadeAFlashPulseAnIconGreyAButtonAndFogACaveWhileThePlayerIsIn()
 	{
 		Image flash = Make<Image>("Flash");
 		FadeInFadeOut fade = flash.gameObject.AddComponent<FadeInFadeOut>();
@@ -178,9 +189,16 @@ public class WorldTests : GameTest
 		button.Enable(true);
 		Assert.True(button.images[0].color == new Color(1f, 1f, 1f, 1f) && button.text.color == normal && button.button.interactable);
 
+		GamePlay();
 		CaveArea cave = Make<CaveArea>();
 		cave.innerFogEffects = new[] { new GameObject("Fog") };
+		BoxCollider mouth = new GameObject("Mouth").AddComponent<BoxCollider>();
+		mouth.transform.SetParent(cave.transform);
 		PlayerLoop.Step();
+		Assert.False(cave.innerFogEffects[0].activeSelf);
+		PlayerTouches(mouth);
+		Assert.True(cave.innerFogEffects[0].activeSelf);
+		PlayerTouches(mouth, "OnTriggerExit");
 		Assert.False(cave.innerFogEffects[0].activeSelf);
 	}
 
@@ -378,6 +396,17 @@ public class WorldTests : GameTest
 		T child = Make<T>();
 		child.transform.SetParent(parent.transform);
 		return child;
+	}
+
+	/// <summary>
+	/// A hidden object whose tutorial, named by its key, shows and pauses the game once it is shown.
+	/// </summary>
+	static GameObject Hint(string key)
+	{
+		GameObject hint = new GameObject(key);
+		hint.SetActive(false);
+		hint.AddComponent<TutorialCheck>().shouldPauseGame = true;
+		return hint;
 	}
 
 	static Avatar MakeAvatar(bool withField)
