@@ -43,8 +43,13 @@ public class EnemyGenerator : MonoBehaviour
 		position.y = 180f;
 
 		// Eaten enemies stay hidden for good, and a ragdoll has destroyed its Rigidbody, so
-		// neither is reused.
-		pool.RemoveAll(enemy => enemy == null || !enemy.gameObject.activeSelf || enemy.GetComponent<Rigidbody>() == null);
+		// neither is reused: they leave the pool and the scene.
+		pool.RemoveAll(enemy => enemy == null);
+		foreach (Enemy enemy in pool.FindAll(enemy => !enemy.gameObject.activeSelf || enemy.GetComponent<Rigidbody>() == null))
+		{
+			pool.Remove(enemy);
+			Destroy(enemy.gameObject);
+		}
 		Enemy newEnemy;
 		if (pool.Count > 0)
 		{

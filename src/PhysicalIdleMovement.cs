@@ -1,8 +1,8 @@
 using UnityEngine;
 
 /// <summary>
-/// Idle wandering through the Rigidbody at the Enemy's running speed, with a new random heading
-/// every headingTime seconds.
+/// Idle wandering of the Enemy's kinematic body, moved itself at the Enemy's running speed, with a
+/// new random heading every headingTime seconds.
 /// </summary>
 public class PhysicalIdleMovement : MonoBehaviour
 {
@@ -12,7 +12,6 @@ public class PhysicalIdleMovement : MonoBehaviour
 	private bool isMoving;
 	private bool canResume;
 	private Vector3 heading;
-	private Rigidbody myRigidbody;
 	private Transform myTransform;
 	private Enemy myEnemy;
 
@@ -21,12 +20,10 @@ public class PhysicalIdleMovement : MonoBehaviour
 		// Only an idle enemy wanders: one that died idle stays where it fell.
 		if (isMoving && myEnemy.IsIdle())
 		{
-			// The same turn and velocity as Enemy's running: speed scaled by deltaTime, with the
-			// vertical velocity kept.
+			// The same turn and velocity as Enemy's running, speed scaled by deltaTime; velocity
+			// moves no kinematic body, so the object itself moves by it.
 			myTransform.forward = Vector3.Slerp(myTransform.forward, heading, Time.fixedDeltaTime * 2f);
-			Vector3 targetVelocity = (myTransform.forward * speed) * Time.deltaTime;
-			targetVelocity.y = myRigidbody.velocity.y;
-			myRigidbody.velocity = targetVelocity;
+			myTransform.position += (myTransform.forward * speed) * Time.deltaTime * Time.fixedDeltaTime;
 		}
 	}
 
@@ -38,7 +35,6 @@ public class PhysicalIdleMovement : MonoBehaviour
 	public void InitMovement(int speed)
 	{
 		this.speed = speed;
-		myRigidbody = GetComponent<Rigidbody>();
 		myTransform = transform;
 		myEnemy = GetComponent<Enemy>();
 		canResume = true;

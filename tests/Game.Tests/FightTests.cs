@@ -314,6 +314,31 @@ public class FightTests : GameTest
 	}
 
 	[Fact]
+	public void IdleWildCreaturesWanderUntilProvokedAndThoseThatCantBeReusedAreDestroyed()
+	{
+		GameController game = GamePlay();
+		game.enemyGenerator.enemyPrefabs[0].gameObject.AddComponent<PhysicalIdleMovement>();
+		PlayerLoop.Run(1.1f);
+		Enemy wolf = Wild(game)[0];
+		Vector3 start = wolf.transform.position;
+		PlayerLoop.Run(2f);
+		Assert.True(Vector3.Distance(start, wolf.transform.position) > 1f);
+		Send(wolf, "OnTriggerEnter", "EnemyGeneratorTrigger");
+		Send(wolf, "OnTriggerExit", "EnemyGeneratorTrigger");
+		start = wolf.transform.position;
+		PlayerLoop.Run(2f);
+		Assert.Equal(State.kEnemyIdle, wolf.State);
+		Assert.Equal(start, wolf.transform.position);
+
+		// In a corner of the ground most new creatures find no ground below them. Beside those in
+		// play, only the prefab and the one rejected last are left.
+		game.enemyGenerator.maxEnemies = 10;
+		game.player.transform.position = new Vector3(495f, 0f, 495f);
+		PlayerLoop.Run(20f);
+		Assert.True(System.Array.FindAll(Object.FindObjectsOfType<Enemy>(true), enemy => !enemy.isColliderTriggerEnemy).Length <= game.enemyGenerator.maxEnemies + 2);
+	}
+
+	[Fact]
 	public void RunningAwayStopsTheBitesAndHeadsOffButNotForTheDead()
 	{
 		GameController game = GamePlay();
