@@ -268,28 +268,27 @@ public class ProgressTests : GameTest
 	[Fact]
 	public void HiddenObjectivesCountAndARunTimeQuestCompletesTheQuestBeingPlayed()
 	{
-		Chest chest = null;
+		ChestPlacer placer = null;
 		Parent parent = null;
 		Load(() =>
 		{
 			Quest("Camp", 1, 0);
-			ChestPlacer placer = Object.FindObjectsOfType<ChestPlacer>()[0];
-			chest = placer.chest;
+			placer = Object.FindObjectsOfType<ChestPlacer>()[0];
 			foreach (Enemy guard in placer.enemies)
 			{
 				Objective(guard.gameObject, 1, 0);
 			}
-			Objective(chest.gameObject, 1, 0);
+			Objective(placer.chest.gameObject, 1, 0);
 			Quest("Family", 1, 1);
 			parent = MakeParent(new GameObject("Den").AddComponent<RunTimeQuest>().transform);
 		});
-		foreach (Enemy guard in Object.FindObjectsOfType<ChestPlacer>()[0].enemies)
+		foreach (Enemy guard in placer.enemies)
 		{
 			guard.ApplyDamage(80);
 		}
 		PlayerLoop.Run(0.4f);
 		Assert.False(Controller.IsQuestComplete(1, 0));
-		PlayerTouches(chest);
+		PlayerTouches(placer.chest);
 		PlayerLoop.Run(2.1f);
 		Assert.True(Controller.IsQuestComplete(1, 0));
 		PlayerEnters(parent);
