@@ -497,6 +497,7 @@ public class Enemy : MonoBehaviour
 			    && targetDistance > 300f)
 			{
 				Die(false);
+				Remove(false);
 			}
 			else if (isColliderTriggerEnemy && targetDistance > 100f)
 			{
@@ -698,6 +699,9 @@ public class Enemy : MonoBehaviour
 	
 	void Die(bool shouldPlaySound)
 	{
+		// The removal check and the damage timer end with the life; Init and an attack start them again.
+		CancelInvoke("CheckForRemoval");
+		CancelInvoke("DecreasePlayerHealth");
 		energyBar.gameObject.SetActive(false);
 		state = Constants.EnemyState.kEnemyDead;
 		

@@ -124,6 +124,14 @@ public class FightTests : GameTest
 		Assert.Contains(wolves[0], Wild(game));
 		Assert.Equal(State.kEnemyIdle, wolves[0].State);
 		Assert.Equal(80, wolves[0].energyBar.ValueCurrent);
+
+		// Left far behind, a live wolf comes back beside the player; a corpse stays edible.
+		wolves[1].ApplyDamage(80);
+		game.player.transform.position = new Vector3(400f, 0f, 0f);
+		PlayerLoop.Run(3f);
+		Assert.Equal(State.kEnemyIdle, wolves[0].State);
+		Assert.Equal(60f, Vector3.Distance(wolves[0].transform.position, game.player.transform.position), 3);
+		Assert.Equal("EatEnemy", wolves[1].tag);
 	}
 
 	[Fact]
