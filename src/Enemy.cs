@@ -1327,6 +1327,7 @@ public class Enemy : MonoBehaviour
 		{
 			isSafe = true;
 			state = Constants.EnemyState.kEnemyIdle;
+			CancelInvoke("DecreasePlayerHealth");
 			isBeginAttackSoundPlayed = false;
 			PlayIdleAnimation();
 			StopLooking();

@@ -332,6 +332,7 @@ public class FightTests : GameTest
 		PlayerLoop.Run(2f);
 		Assert.True(Vector3.Distance(start, wolf.transform.position) > 1f);
 		Send(wolf, "OnTriggerEnter", "EnemyGeneratorTrigger");
+		Stay(wolf, 0.02f);
 		Send(wolf, "OnTriggerExit", "EnemyGeneratorTrigger");
 		start = wolf.transform.position;
 		PlayerLoop.Run(2f);
