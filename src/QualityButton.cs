@@ -38,8 +38,12 @@ public class QualityButton : MonoBehaviour
         this.mediumToggle.isOn = medium;
         this.highToggle.isOn = high;
 
-        // Applies the stored quality through GameController each time the toggles are refreshed.
-        GameController.SharedController().ChangeQuality(true);
+        // Applies the stored quality through GameController, where there is one, each time the
+        // toggles are refreshed.
+        if (GameController.SharedController())
+        {
+            GameController.SharedController().ChangeQuality(true);
+        }
     }
     
     /// <summary>

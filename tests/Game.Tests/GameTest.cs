@@ -1,3 +1,4 @@
+using System.Reflection;
 using UnityEngine;
 using Xunit;
 
@@ -13,6 +14,8 @@ public abstract class GameTest
 	{
 		PlayerLoop.Reset();
 		PlayerPrefs.DeleteAll();
+		// As at launch, no scene has set up a GameController yet.
+		typeof(GameController).GetField("sharedController", BindingFlags.NonPublic | BindingFlags.Static).SetValue(null, null);
 	}
 
 	/// <summary>

@@ -92,13 +92,17 @@ public class WorldTests : GameTest
 	[Fact]
 	public void SettingsSaveTheQualityAndTheNameAndALevelButtonShowsItsLock()
 	{
-		GameController game = GamePlay();
-		game.soundManager.buttonClickClip = new AudioClip("Click", 0.2f);
 		QualityButton quality = Make<QualityButton>();
 		quality.lowToggle = Make<Toggle>();
 		quality.mediumToggle = Make<Toggle>();
 		quality.highToggle = Make<Toggle>();
 		quality.highToggle.isOn = true;
+		// A menu without a GameController saves and shows the level too.
+		quality.MediumPressed();
+		Assert.Equal(Constants.Quality.kQualityMedium, Controller.GetQuality());
+		Assert.True(quality.mediumToggle.isOn);
+		GameController game = GamePlay();
+		game.soundManager.buttonClickClip = new AudioClip("Click", 0.2f);
 		Button low = Make<Button>("Low");
 		low.onClick.AddListener(quality.LowPressed);
 		low.onClick.Invoke();
