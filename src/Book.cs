@@ -90,7 +90,7 @@ public class Book : MonoBehaviour
         {
             cutSceneCamera.gameObject.SetActive(true);
             // The camera sits one unit up and in front of the book, looking back at it.
-            cutSceneCamera.transform.position = transform.TransformPoint(transform.forward + new Vector3(0f, 1f, 0f));
+            cutSceneCamera.transform.position = transform.TransformPoint(Vector3.forward + new Vector3(0f, 1f, 0f));
             cutSceneCamera.transform.LookAt(transform);
 
             Invoke("DestroySelf", 2f);

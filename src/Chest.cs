@@ -113,7 +113,7 @@ public class Chest : MonoBehaviour {
 			cutSceneCamera.gameObject.SetActive(true);
 			// TransformPoint applies the chest's scale and rotation, so the camera sits above and
 			// ahead of the chest in its local space.
-			cutSceneCamera.transform.position = transform.TransformPoint(transform.forward + new Vector3(0f, 4f, 1f));
+			cutSceneCamera.transform.position = transform.TransformPoint(Vector3.forward + new Vector3(0f, 4f, 1f));
 			cutSceneCamera.transform.LookAt(transform);
 			// Unlocking is deferred to DestroySelf, so progress is saved only after the cut-scene
 			// delay; with no cut-scene camera it happens immediately.

@@ -196,7 +196,7 @@ public class Nymph : MonoBehaviour {
 
 			if (cutSceneCamera) {
 				cutSceneCamera.gameObject.SetActive(true);
-				cutSceneCamera.transform.position = transform.TransformPoint(transform.forward + new Vector3(0f, 4f, 3f));
+				cutSceneCamera.transform.position = transform.TransformPoint(Vector3.forward + new Vector3(0f, 4f, 3f));
 				cutSceneCamera.transform.LookAt(transform);
 				// Whichever comes first, the delayed DestroySelf or the flight leaving view,
 				// destroys the object.

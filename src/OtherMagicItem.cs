@@ -87,7 +87,7 @@ public class OtherMagicItem : MonoBehaviour {
 		
 		if (cutSceneCamera) {
 			cutSceneCamera.gameObject.SetActive(true);
-			cutSceneCamera.transform.position = transform.TransformPoint(transform.forward + new Vector3(0f, 1f, 0f));
+			cutSceneCamera.transform.position = transform.TransformPoint(Vector3.forward + new Vector3(0f, 1f, 0f));
 			cutSceneCamera.transform.LookAt(transform);
 			Invoke("DestroySelf", 2f);
 		}
