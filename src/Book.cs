@@ -10,12 +10,12 @@ public class Book : MonoBehaviour
     public Enemy[] enemies;
     public BookType type;
     public GameObject particleEffect;
-    Transform myTansform;
+    Transform myTransform;
     Camera cutSceneCamera;
     float speed = 20;
     void Start()
     {
-        myTansform = transform;
+        myTransform = transform;
 
         // The check runs 0.3 s after Start, not inside it, so the book and its guards exist for
         // that first moment even when already unlocked.
@@ -49,7 +49,7 @@ public class Book : MonoBehaviour
 
     void Update()
     {
-        myTansform.Rotate(Vector3.up * Time.deltaTime * speed);
+        myTransform.Rotate(Vector3.up * Time.deltaTime * speed);
     }
 
     void DestroySelf()

@@ -13,14 +13,14 @@ public class OtherMagicItem : MonoBehaviour {
 
 	public GameObject particleEffect;
 
-	private Transform myTansform;
+	private Transform myTransform;
 
 	private Camera cutSceneCamera;
 
 	private float speed = 20f;
 
 	void Start() {
-		myTansform = transform;
+		myTransform = transform;
 		// The delay lets other objects initialise before the guards and this item are removed.
 		Invoke("CheckForAlreadyQuestCompletion", 0.3f);
 	}
@@ -39,7 +39,7 @@ public class OtherMagicItem : MonoBehaviour {
 	}
 
 	void Update() {
-		myTansform.Rotate(Vector3.up * Time.deltaTime * speed);
+		myTransform.Rotate(Vector3.up * Time.deltaTime * speed);
 	}
 
 	#region private
