@@ -64,9 +64,9 @@ public class FullScreenMap : MonoBehaviour
             // Height is flattened so only the ground position decides where the icon goes.
             pos.y = 0;
 
-            Vector3 offert = registeredItems[i].OffSet;
+            Vector3 offset = registeredItems[i].OffSet;
 
-            bl_IconItem iconItem = Instantiate(buttonItemPrefab) as bl_IconItem;
+            bl_IconItem iconItem = Instantiate(buttonItemPrefab);
             iconItem.GetComponent<Image>().sprite = icon;
             // Map icons are drawn 1.25 times their minimap size.
             iconItem.GetComponent<RectTransform>().sizeDelta = Vector2.one * size * 1.25f;
@@ -75,7 +75,7 @@ public class FullScreenMap : MonoBehaviour
             iconItem.transform.localScale = Vector3.one;
             iconItem.transform.localPosition = Vector3.zero;
             //change position
-            Vector2 ViewportPosition = fullScreenMapCamera.WorldToViewportPoint(pos + offert);
+            Vector2 ViewportPosition = fullScreenMapCamera.WorldToViewportPoint(pos + offset);
             // Viewport 0..1 is converted to coordinates centred on the parent; with a width of
             // 800, x 0.75 gives 600 - 400 = 200.
             Vector2 inMapPosition = new Vector2(ViewportPosition.x * parentRect.sizeDelta.x - parentRect.sizeDelta.x * 0.5f, ViewportPosition.y * parentRect.sizeDelta.y - parentRect.sizeDelta.y * 0.5f);
