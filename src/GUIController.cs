@@ -38,9 +38,9 @@ public class GUIController : MonoBehaviour {
 			// Destroy is deferred to the end of the frame, so the old model is still present while
 			// the new one is created below.
 			for(int i = 0;i < ListPrefab.Length;i++) Destroy(ListPrefab[i]);
-			GameObject Obj = Instantiate(ListaPrefInst[0], new Vector3(0, 0, 0), Quaternion.identity) as GameObject;
+			GameObject Obj = Instantiate(ListaPrefInst[0], Vector3.zero, Quaternion.identity);
 			// The tag must be set here or the next click will not find and remove this model.
-			Obj.gameObject.tag = "Finish";
+			Obj.tag = "Finish";
 			// Each spawned model gets its own spin at the default speed.
 			Obj.AddComponent<Rotate>();
 		}
@@ -49,8 +49,8 @@ public class GUIController : MonoBehaviour {
 		if(GUI.Button (new Rect (20, 70, 80, 20), "Modello 2")) {
 			ListPrefab = GameObject.FindGameObjectsWithTag("Finish");
 			for(int i = 0;i < ListPrefab.Length;i++) Destroy(ListPrefab[i]);
-			GameObject Obj = Instantiate(ListaPrefInst[1], new Vector3(0, 0, 0), Quaternion.identity) as GameObject;
-			Obj.gameObject.tag = "Finish";
+			GameObject Obj = Instantiate(ListaPrefInst[1], Vector3.zero, Quaternion.identity);
+			Obj.tag = "Finish";
 			Obj.AddComponent<Rotate>();
 		}
 
@@ -58,8 +58,8 @@ public class GUIController : MonoBehaviour {
 		if(GUI.Button (new Rect (20, 100, 80, 20), "Modello 3")) {
 			ListPrefab = GameObject.FindGameObjectsWithTag("Finish");
 			for(int i = 0;i < ListPrefab.Length;i++) Destroy(ListPrefab[i]);
-			GameObject Obj = Instantiate(ListaPrefInst[2], new Vector3(0, 0, 0), Quaternion.identity) as GameObject;
-			Obj.gameObject.tag = "Finish";
+			GameObject Obj = Instantiate(ListaPrefInst[2], Vector3.zero, Quaternion.identity);
+			Obj.tag = "Finish";
 			Obj.AddComponent<Rotate>();
 		}
 
@@ -67,8 +67,8 @@ public class GUIController : MonoBehaviour {
 		if(GUI.Button (new Rect (20, 130, 80, 20), "Modello 4")) {
 			ListPrefab = GameObject.FindGameObjectsWithTag("Finish");
 			for(int i = 0;i < ListPrefab.Length;i++) Destroy(ListPrefab[i]);
-			GameObject Obj = Instantiate(ListaPrefInst[3], new Vector3(0, 0, 0), Quaternion.identity) as GameObject;
-			Obj.gameObject.tag = "Finish";
+			GameObject Obj = Instantiate(ListaPrefInst[3], Vector3.zero, Quaternion.identity);
+			Obj.tag = "Finish";
 			Obj.AddComponent<Rotate>();
 		}
 
@@ -76,8 +76,8 @@ public class GUIController : MonoBehaviour {
 		if(GUI.Button (new Rect (20, 160, 80, 20), "Modello 5")) {
 			ListPrefab = GameObject.FindGameObjectsWithTag("Finish");
 			for(int i = 0;i < ListPrefab.Length;i++) Destroy(ListPrefab[i]);
-			GameObject Obj = Instantiate(ListaPrefInst[4], new Vector3(0, 0, 0), Quaternion.identity) as GameObject;
-			Obj.gameObject.tag = "Finish";
+			GameObject Obj = Instantiate(ListaPrefInst[4], Vector3.zero, Quaternion.identity);
+			Obj.tag = "Finish";
 			Obj.AddComponent<Rotate>();
 		}
 
@@ -85,8 +85,8 @@ public class GUIController : MonoBehaviour {
 		if(GUI.Button (new Rect (20, 190, 80, 20), "Modello 6")) {
 			ListPrefab = GameObject.FindGameObjectsWithTag("Finish");
 			for(int i = 0;i < ListPrefab.Length;i++) Destroy(ListPrefab[i]);
-			GameObject Obj = Instantiate(ListaPrefInst[5], new Vector3(0, 0, 0), Quaternion.identity) as GameObject;
-			Obj.gameObject.tag = "Finish";
+			GameObject Obj = Instantiate(ListaPrefInst[5], Vector3.zero, Quaternion.identity);
+			Obj.tag = "Finish";
 			Obj.AddComponent<Rotate>();
 		}
 
@@ -94,8 +94,8 @@ public class GUIController : MonoBehaviour {
 		if(GUI.Button (new Rect (20, 220, 80, 20), "Modello 7")) {
 			ListPrefab = GameObject.FindGameObjectsWithTag("Finish");
 			for(int i = 0;i < ListPrefab.Length;i++) Destroy(ListPrefab[i]);
-			GameObject Obj = Instantiate(ListaPrefInst[6], new Vector3(0, 0, 0), Quaternion.identity) as GameObject;
-			Obj.gameObject.tag = "Finish";
+			GameObject Obj = Instantiate(ListaPrefInst[6], Vector3.zero, Quaternion.identity);
+			Obj.tag = "Finish";
 			Obj.AddComponent<Rotate>();
 		}
 
@@ -103,8 +103,8 @@ public class GUIController : MonoBehaviour {
 		if(GUI.Button (new Rect (20, 250, 80, 20), "Modello 8")) {
 			ListPrefab = GameObject.FindGameObjectsWithTag("Finish");
 			for(int i = 0;i < ListPrefab.Length;i++) Destroy(ListPrefab[i]);
-			GameObject Obj = Instantiate(ListaPrefInst[7], new Vector3(0, 0, 0), Quaternion.identity) as GameObject;
-			Obj.gameObject.tag = "Finish";
+			GameObject Obj = Instantiate(ListaPrefInst[7], Vector3.zero, Quaternion.identity);
+			Obj.tag = "Finish";
 			Obj.AddComponent<Rotate>();
 		}
 
@@ -112,8 +112,8 @@ public class GUIController : MonoBehaviour {
 		if(GUI.Button (new Rect (20, 280, 80, 20), "Modello 9")) {
 			ListPrefab = GameObject.FindGameObjectsWithTag("Finish");
 			for(int i = 0;i < ListPrefab.Length;i++) Destroy(ListPrefab[i]);
-			GameObject Obj = Instantiate(ListaPrefInst[8], new Vector3(0, 0, 0), Quaternion.identity) as GameObject;
-			Obj.gameObject.tag = "Finish";
+			GameObject Obj = Instantiate(ListaPrefInst[8], Vector3.zero, Quaternion.identity);
+			Obj.tag = "Finish";
 			Obj.AddComponent<Rotate>();
 		}
 		
@@ -121,8 +121,8 @@ public class GUIController : MonoBehaviour {
 		if(GUI.Button (new Rect (20, 310, 80, 20), "Modello 10")) {
 			ListPrefab = GameObject.FindGameObjectsWithTag("Finish");
 			for(int i = 0;i < ListPrefab.Length;i++) Destroy(ListPrefab[i]);
-			GameObject Obj = Instantiate(ListaPrefInst[9], new Vector3(0, 0, 0), Quaternion.identity) as GameObject;
-			Obj.gameObject.tag = "Finish";
+			GameObject Obj = Instantiate(ListaPrefInst[9], Vector3.zero, Quaternion.identity);
+			Obj.tag = "Finish";
 			Obj.AddComponent<Rotate>();
 		}
 
