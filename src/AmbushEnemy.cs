@@ -18,7 +18,7 @@ public class AmbushEnemy : MonoBehaviour
 
 	void GoBack()
 	{
-		if (GetComponent<Enemy>() != false)
+		if (GetComponent<Enemy>())
 		{
 			Enemy enemy = GetComponent<Enemy>();
 			enemy.RunAway();

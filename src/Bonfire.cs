@@ -22,7 +22,7 @@ public class Bonfire : MonoBehaviour
 		CreateMiniMapItem();
 		
 		// A spawn point already unlocked completes its quest at once and removes this bonfire.
-		if (GetComponent<MiniQuest>() != false && Controller.IsSpawnPointUnlocked(spawnPointNumber))
+		if (GetComponent<MiniQuest>() && Controller.IsSpawnPointUnlocked(spawnPointNumber))
 		{
 			GetComponent<MiniQuest>().CompleteMiniQuest();
 			DestroyMiniMapItem();
@@ -63,7 +63,7 @@ public class Bonfire : MonoBehaviour
 			cutSceneCamera.gameObject.SetActive(false);
 		}
 
-		if (GetComponent<MiniQuest>() != false)
+		if (GetComponent<MiniQuest>())
 		{
 			GetComponent<MiniQuest>().CompleteMiniQuest();
 		}

@@ -74,7 +74,7 @@ public class KTCamera : MonoBehaviour
 	{
 		CameraLookAt cameraLookAt = gameObject.GetComponent<CameraLookAt>();
 		
-		if (cameraLookAt.enabled != false)
+		if (cameraLookAt.enabled)
 		{
 			// Disables CameraLookAt so its LateUpdate stops re-aiming the camera.
 			cameraLookAt.GetComponent<SWS.splineMove>().pathContainer.gameObject.SetActive(false);
