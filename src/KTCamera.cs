@@ -86,10 +86,9 @@ public class KTCamera : MonoBehaviour
 			GetComponent<SWS.splineMove>().Stop();
 		}
 		
-		Vector3 newLocalAngles = targetRotation;
 		// Re-cached because this public method can run before Start has set myTransform.
 		myTransform = transform;
-		myTransform.localEulerAngles = newLocalAngles;
+		myTransform.localEulerAngles = targetRotation;
 		myTransform.localPosition = targetPos;
 		startingRotation = false;
 		state = Constants.CameraState.kCameraBack;
@@ -308,8 +307,8 @@ public class KTCamera : MonoBehaviour
 		// fully restored.
 		myTransform.localPosition = Vector3.Lerp(myTransform.localPosition, revertPos, Time.deltaTime * 3f);
 
-		Vector3 targetWithPos = state == Constants.CameraState.kCameraTop ? topTargetRotation : targetRotation;
-		myTransform.localRotation = Quaternion.Slerp(myTransform.localRotation, Quaternion.Euler(targetWithPos), Time.deltaTime * 3f);
+		Vector3 revertRotation = state == Constants.CameraState.kCameraTop ? topTargetRotation : targetRotation;
+		myTransform.localRotation = Quaternion.Slerp(myTransform.localRotation, Quaternion.Euler(revertRotation), Time.deltaTime * 3f);
 
 		float distance = Vector3.Distance(myTransform.localPosition, revertPos);
 		if (distance < 0.05f)
