@@ -26,24 +26,24 @@ public class AmbushController : MonoBehaviour
 		// Int Range excludes 15, so each branch gets a third of draws (0-4, 5-9, 10-14). The
 		// ranges are minutes: with defaults 1, 2 or 3.
 		int probability = UnityEngine.Random.Range(0, 15);
-		float difficulty = ambushStartingTimeRange;
+		float delayInMinutes = ambushStartingTimeRange;
 		
 		if (probability < 5)
 		{
-			difficulty = ambushStartingTimeRange;
+			delayInMinutes = ambushStartingTimeRange;
 		}
 		else if (probability < 10)
 		{
-			difficulty = ambushEndingTimeRange - ambushStartingTimeRange;
+			delayInMinutes = ambushEndingTimeRange - ambushStartingTimeRange;
 		}
 		else
 		{
-			difficulty = ambushEndingTimeRange;
+			delayInMinutes = ambushEndingTimeRange;
 		}
 		
 		// Minutes to seconds, e.g. 2 gives 120 s delay and interval. Repeats until this object is
 		// destroyed.
-		InvokeRepeating("CreateAmbush", difficulty * 60f, difficulty * 60f);
+		InvokeRepeating("CreateAmbush", delayInMinutes * 60f, delayInMinutes * 60f);
 	}
 
 	void CreateAmbush()
