@@ -1222,8 +1222,7 @@ public class Enemy : MonoBehaviour
 					}
 					else
 					{
-						Vector3 newPos = hit.point;
-					 	myTransform.position = newPos;
+					 	myTransform.position = hit.point;
 						Quaternion normalRotation = Quaternion.FromToRotation(transform.up, 
 						                                                      hit.normal) * myTransform.rotation;
 						normalRotation.eulerAngles = new Vector3(normalRotation.eulerAngles.x, 
@@ -1354,7 +1353,7 @@ public class Enemy : MonoBehaviour
 			
 			// Health as a whole percentage for the bar colour. For example, 7 of 80 gives 8.75,
 			// which is cut to 8 and shows red; 20 of 80 gives 25 and shows yellow.
-			float value = ((float) health / (float) maxHealth) * 100f;
+			float value = ((float) health / maxHealth) * 100f;
 			
 			int intVal = (int) value;
 			
