@@ -57,20 +57,13 @@ public static class KTPlayerPrefs {
 	
 	static string GetKey(string key)
 	{
-		string encodedKey = string.Empty;
-		
 		// For key "coins" this gives the hash of "coins" followed by "coins".
-		encodedKey =  string.Empty + key.GetHashCode() + key;
-		return encodedKey;
+		return string.Empty + key.GetHashCode() + key;
 	}
 	
 	static string GetValue(int val)
 	{
-		string encodedValue = string.Empty;
-		
 		// For 42 this gives "42$42", because an int's hash code equals its value.
-		encodedValue = string.Empty  + val.GetHashCode() + "$" + val;
-		
-		return encodedValue;
+		return string.Empty + val.GetHashCode() + "$" + val;
 	}
 }
