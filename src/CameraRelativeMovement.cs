@@ -63,7 +63,7 @@ public class CameraRelativeMovement : MonoBehaviour
 		rigidbodyRef = this.GetComponent<Rigidbody>();
 		characterRef = this.GetComponent<CharacterController>();
 
-		// character controller and rigidody not found? Skip character
+		// character controller and rigidbody not found? Skip character
 		if (characterRef == null && rigidbodyRef == null)
 		{
 			Debug.LogWarning("CameraRelativeMovement > character needs either Rigidbody or CharacterController attached");

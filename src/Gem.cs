@@ -103,8 +103,8 @@ public class Gem : MonoBehaviour {
 
 		if (cutSceneCamera) {
 			cutSceneCamera.gameObject.SetActive(true);
-			// The camera sits one unit higher than the chest's, which is four, to frame the
-			// smaller object.
+			// The camera sits one unit up, lower than the chest's four, to frame the smaller
+			// object.
 			cutSceneCamera.transform.position = transform.TransformPoint(Vector3.forward + new Vector3(0f, 1f, 0f));
 			cutSceneCamera.transform.LookAt(transform);
 			// The gem stays spinning in view for two seconds before it unlocks and is destroyed.

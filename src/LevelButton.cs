@@ -14,7 +14,7 @@ public class LevelButton : MonoBehaviour
     {
     }
 
-    //MARK: Pubic methods
+    //MARK: Public methods
     public void Init(int levelNumber, bool isUnlocked, int stars)
     {
         this.numberLabel.text = levelNumber.ToString();

@@ -8,7 +8,7 @@ namespace SWS
 		public float speed = 5f;
 		public PathManager pathContainer;
 
-		// Index of the waypoint being walked to; -1 while stopped.
+		// Where the walk began, and the distance travelled from there; -1 while stopped.
 		private Vector3 start;
 		private float travelled = -1f;
 
