@@ -5,7 +5,7 @@ using Object = UnityEngine.Object;
 using State = Constants.EnemyState;
 
 /// <summary>
-/// Jobs 4 to 8 (fights, wild creatures, ambushes, guarded rewards, treasures) and Enemy's states.
+/// Fights, wild creatures, ambushes, guarded rewards and treasures, and Enemy's states.
 /// </summary>
 public class FightTests : GameTest
 {

@@ -6,7 +6,8 @@ using Xunit;
 using Object = UnityEngine.Object;
 
 /// <summary>
-/// Jobs 1 to 3: the scenes the engine loads first, built as the example builds them.
+/// The scenes the engine loads first (start-up routing, the chapter cut scene, the model viewer),
+/// built as the example builds them.
 /// </summary>
 public class StartTests : GameTest, IDisposable
 {
